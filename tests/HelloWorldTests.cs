@@ -36,9 +36,9 @@ public class HelloWorldTests : IDisposable
 
     public void Dispose()
     {
-        // Each session is killed, then its shell ends once it has reaped it.
+        // Each session is killed, then its shell, once its input is closed, reaps it and ends.
         sessions.ForEach(session => session.Kill());
-        shells.ForEach(shell => shell.WaitForExit());
+        shells.ForEach(shell => { shell.StandardInput.Close(); shell.WaitForExit(); });
         Environment.CurrentDirectory = startDirectory;
         // rm, since Mono with MONO_IOMAP maps the backslashes in the session's folder name.
         Process.Start("rm", "-rf \"" + work + "\"").WaitForExit();
@@ -49,19 +49,31 @@ public class HelloWorldTests : IDisposable
 
     // Starts a stand-in session and returns its session folder, as searchXtop gives it. Mono finds
     // no process by name among its own children, so a shell starts the session and waits for it.
-    string StartSession(string version, out int pid)
+    // An unreadable session is killed at once and left unreaped; it gives no folder.
+    string StartSession(string version, out int pid, bool unreadable = false)
     {
         string dir = Directory.CreateDirectory(Path.Combine(work, Path.GetRandomFileName())).FullName;
-        ProcessStartInfo info = new ProcessStartInfo("sh", "-c \"\\\"$0\\\" \\\"$1\\\" $2 >/dev/null & echo $!; wait\" \"" + stubs + "/xtop-session\" \"" + dir + "\" " + version);
+        ProcessStartInfo info = new ProcessStartInfo("sh", "-c \"\\\"$0\\\" \\\"$1\\\" $2 >/dev/null & echo $!; read x; wait\" \"" + stubs + "/xtop-session\" \"" + dir + "\" " + version);
         info.UseShellExecute = false;
         info.RedirectStandardOutput = true;
+        info.RedirectStandardInput = true;
         Process shell = Process.Start(info);
         int id = pid = int.Parse(shell.StandardOutput.ReadLine());
         for (int i = 0; i < 200 && !Process.GetProcessesByName("xtop").Any(p => p.Id == id); i++)
         {
             Thread.Sleep(50);
         }
-        sessions.Add(Process.GetProcessesByName("xtop").Single(p => p.Id == id));
+        Process session = Process.GetProcessesByName("xtop").Single(p => p.Id == id);
+        if (unreadable)
+        {
+            // Killed while its shell waits for input and doesn't reap it, the session stays listed as
+            // xtop, but its folder can no longer be read, as for a session of another user.
+            session.Kill();
+            while (!File.ReadAllText("/proc/" + id + "/stat").Contains(") Z ")) { Thread.Sleep(50); }
+            shells.Add(shell);
+            return null;
+        }
+        sessions.Add(session);
         shells.Add(shell);
         return dir + "/Common\\x86e_win64";
     }
@@ -105,6 +117,7 @@ public class HelloWorldTests : IDisposable
     public void OneSessionStartsItsScriptWithReleaseShipcodeFolderAndProcessId()
     {
         int pid;
+        StartSession("7.0.2.0", out pid, true);
         StartSession("7.0.2.0", out pid);
         InformationFileWriterCTests.Run("HelloWorld.exe", "", work);
         Assert.StartsWith("start_x86e_win64.cmd creo7 SHIPCODE=0.2.0|PROCTYPE=x86e_win64|PROEPROCID=" + pid + " ", ScriptLines().Single());
@@ -163,7 +176,11 @@ public class HelloWorldTests : IDisposable
     public void GetArgumentsAddsTheParentVariablesThatCReadPrinted()
     {
         string lang = Environment.GetEnvironmentVariable("LANG");
-        Program.environment = "Environment of process 4711\n\nLANG=usascii\nAPPL_PROJECT_DIR=/projects/a\nPTCNMSDPORT=7788@licence\n";
+        // In place of cRead.exe, which prints the environment of the process it is given.
+        File.WriteAllText("cRead.exe", "#!/bin/sh\nprintf 'Environment of process %s\\n\\nLANG=usascii\\nAPPL_PROJECT_DIR=/projects/a\\nPTCNMSDPORT=7788@licence\\n' $1\n");
+        Process.Start("chmod", "+x cRead.exe").WaitForExit();
+        int pid;
+        StartSession("7.0.2.0", out pid, true);
         try
         {
             Assert.Equal("creo7 \"LANG=usascii|SHIPCODE=0.2.0|APPL_PROJECT_DIR=/projects/a|PTCNMSDPORT=7788@licence|PROCTYPE=x86e_win64\"",

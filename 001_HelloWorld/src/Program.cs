@@ -175,8 +175,16 @@ namespace Hello_World
         {
             foreach (Process Obj_Process in Process.GetProcessesByName("xtop"))
             {
-                string[] ppath = Obj_Process.MainModule.FileName.Split('\\');
-                if(String.Join("\\", ppath, 0, ppath.Length - 2) == path)
+                // As in searchXtop, a session whose folder cannot be read (another user or
+                // bitness) is skipped instead of ending the search.
+                String sessionPath;
+                try
+                {
+                    string[] ppath = Obj_Process.MainModule.FileName.Split('\\');
+                    sessionPath = String.Join("\\", ppath, 0, ppath.Length - 2);
+                }
+                catch (Exception e) { continue; }
+                if(sessionPath == path)
                 {
                     // The "Process" counter instance is picked by process name, so with several
                     // xtop processes running it reads the creating process ID of the first
@@ -197,10 +205,10 @@ namespace Hello_World
         {
             string[] parentEnvVars = readGlobEnvironment(path).Split('\n');
             int i = 0;
-            // Scans until an entry starts with the upper-cased name; if none matches, the index
-            // runs past the array end and throws, and getArguments catches this and leaves that
-            // variable out.
-            while (!parentEnvVars[i].StartsWith(variable.ToUpper())) { i++; }
+            // Scans until an entry starts with the upper-cased name and '='; if none matches, the
+            // index runs past the array end and throws, and getArguments catches this and leaves
+            // that variable out.
+            while (!parentEnvVars[i].StartsWith(variable.ToUpper() + "=")) { i++; }
 
             // Only the text between the first and second '=' is returned, so a value that itself
             // contains '=' is cut short.
@@ -237,9 +245,11 @@ namespace Hello_World
                         {
                             olderVersion = false;
                         }
-                        // The parent lookup also runs after a successful read; if it throws there,
-                        // the catch returns "" even though environment is already filled.
-                        parentId = searchXtopParentId(parentId);
+                        // The parent is only looked up when the loop moves on to it.
+                        if (olderVersion)
+                        {
+                            parentId = searchXtopParentId(parentId);
+                        }
                         
                     }
                     catch (Exception e)
@@ -440,8 +450,15 @@ namespace Hello_World
                 // sessions of one install produce two entries.
                 foreach (Process Obj_Process in Process.GetProcessesByName("xtop"))
                 {
-                    string[] ppath = Obj_Process.MainModule.FileName.Split('\\');
-                    if (String.Join("\\", ppath, 0, ppath.Length - 2) == path)
+                    // A session whose folder cannot be read is skipped, not the rest of the loop.
+                    String sessionPath;
+                    try
+                    {
+                        string[] ppath = Obj_Process.MainModule.FileName.Split('\\');
+                        sessionPath = String.Join("\\", ppath, 0, ppath.Length - 2);
+                    }
+                    catch (Exception e) { continue; }
+                    if (sessionPath == path)
                     {
                         Environment.SetEnvironmentVariable("PROEPROCID", Obj_Process.Id.ToString());
                         if (!normalnotOver)

@@ -134,14 +134,17 @@ namespace InformationFileWriterC
                         {
                      // The day is not padded but the month is. Year.ToString("D2") still prints
                      // all four digits, since D2 only sets a minimum width. For 5 March 2024 14:07
-                     // this gives "5.03.2024 - 14:07".
-                     str += System.DateTime.Now.Day + "." + System.DateTime.Now.Month.ToString("D2") + "." + System.DateTime.Now.Year.ToString("D2")+" - "+
-                                            System.DateTime.Now.Hour.ToString("D2") + ":" + System.DateTime.Now.Minute.ToString("D2");
+                     // this gives "5.03.2024 - 14:07". The clock is read once, so all parts are
+                     // of the same moment.
+                     System.DateTime now = System.DateTime.Now;
+                     str += now.Day + "." + now.Month.ToString("D2") + "." + now.Year.ToString("D2")+" - "+
+                                            now.Hour.ToString("D2") + ":" + now.Minute.ToString("D2");
                         }
 
                     } else
                       if (lines[i].ToLower() == "zeit") { 
-                            str += System.DateTime.Now.Hour.ToString("D2")+":"+System.DateTime.Now.Minute.ToString("D2"); 
+                            System.DateTime now = System.DateTime.Now;
+                            str += now.Hour.ToString("D2")+":"+now.Minute.ToString("D2"); 
                       }   else
                       {
                           // The body must be longer than "env_" itself, so "$env_$" is not treated

@@ -8,15 +8,15 @@ namespace InformationFileWriterC
     {
         static void Main(string[] args)
         {
-            string x;
+            string text;
             // Both a target and a template are required. With fewer arguments only the usage text
             // is printed.
             if (args.Length > 1) {
                 // "nofile" is compared case-insensitively. An empty first argument also selects
                 // console output instead of trying to open a file with an empty name.
                 if ((args[0].ToLower() == "nofile") || (args[0].ToLower() == "")) {
-                    x = checkString(args[1], false);
-                    Console.WriteLine(x);        
+                    text = checkString(args[1], false);
+                    Console.WriteLine(text);        
                 } else { 
 
                 // FileMode.Create truncates an existing file. Encoding.UTF8 writes a byte order
@@ -25,8 +25,8 @@ namespace InformationFileWriterC
                 {
                     using (StreamWriter writer = new StreamWriter(fileStream, Encoding.UTF8))
                     {
-                        x = checkString(args[1], true);
-                        writer.WriteLine(x);
+                        text = checkString(args[1], true);
+                        writer.WriteLine(text);
                         // The explicit Close is redundant with the using block, but it is harmless
                         // because disposing twice is allowed.
                         writer.Close();
@@ -93,42 +93,40 @@ namespace InformationFileWriterC
        private static String checkString(String input,Boolean comments) {
             String str = "";
 
-            String[] lines;
-            String st = input;
-            String[] checkFileName;
+            String[] parts;
+            String[] formatParts;
             char[] sepzeichen = new char[] { '$' };
             String _env;
 
                 // Splitting on '$' puts literal text at even indexes and placeholder bodies at odd
                 // ones. For example, "a$zeit$b" gives ["a","zeit","b"]. An unmatched trailing '$'
                 // leaves its tail at an odd index, where it is treated as a placeholder.
-                lines = st.Split(sepzeichen);
+                parts = input.Split(sepzeichen);
   
 
-            for (int i = 0; i < lines.Length; i++)
+            for (int i = 0; i < parts.Length; i++)
             {
                 // Even slots are always literal text and are copied through unchanged. This also
                 // holds for empty strings produced by adjacent '$' signs.
                 if (i % 2 == 0)
                 {
-                    str += lines[i];
+                    str += parts[i];
                 }
                 else
                 {
                     // Datum
-                    if ((lines[i].Length > 4) && (lines[i].ToLower().Substring(0, 5) == "datum"))
+                    if ((parts[i].Length > 4) && (parts[i].ToLower().Substring(0, 5) == "datum"))
                     {
                         sepzeichen =  new char[] {'#'} ;
-                        String zw = lines[i];
                         
                         // Only the text after the first '#' is used as the format; anything after
                         // a second '#' is dropped. An invalid custom format makes
                         // DateTime.ToString throw, which ends the program.
-                        checkFileName = zw.Split(sepzeichen);
-                        if (checkFileName.Length > 1)
+                        formatParts = parts[i].Split(sepzeichen);
+                        if (formatParts.Length > 1)
                         {
                             
-                     str += System.DateTime.Now.ToString(checkFileName[1]);
+                     str += System.DateTime.Now.ToString(formatParts[1]);
                         }
                         else
                         {
@@ -142,22 +140,22 @@ namespace InformationFileWriterC
                         }
 
                     } else
-                      if (lines[i].ToLower() == "zeit") { 
+                      if (parts[i].ToLower() == "zeit") { 
                             System.DateTime now = System.DateTime.Now;
                             str += now.Hour.ToString("D2")+":"+now.Minute.ToString("D2"); 
                       }   else
                       {
                           // The body must be longer than "env_" itself, so "$env_$" is not treated
                           // as an environment lookup and is echoed back as unknown.
-                          if ((lines[i].Length > 4) && (lines[i].Substring(0, 4).ToLower() == "env_"))
+                          if ((parts[i].Length > 4) && (parts[i].Substring(0, 4).ToLower() == "env_"))
                           {
                               // Names separated by '|' are tried left to right, and the first
                               // variable that exists wins. If none exists, nothing is inserted,
                               // not even the placeholder text.
-                              String[] _tmp = lines[i].Substring(4).Split(new char[] {'|'});
+                              String[] names = parts[i].Substring(4).Split(new char[] {'|'});
 
-                              for (int k = 0; k < _tmp.Length; k++) {
-                                  _env = Environment.GetEnvironmentVariable(_tmp[k]);
+                              for (int k = 0; k < names.Length; k++) {
+                                  _env = Environment.GetEnvironmentVariable(names[k]);
 
                                   // A variable that is set but empty counts as found, so it stops
                                   // the fallback chain and inserts nothing.
@@ -172,16 +170,16 @@ namespace InformationFileWriterC
                                       // Diagnostics go to the console only in file mode. Otherwise
                                       // they would be mixed into the result printed to stdout.
                                       if (comments) {
-                                          Console.WriteLine(_tmp[k]+" not found");} 
+                                          Console.WriteLine(names[k]+" not found");} 
                                   }
                               }
                           }
-                         else  if ( lines[i] != "") {
+                         else  if ( parts[i] != "") {
                           // Unknown placeholders are written back with their '$' delimiters so the
                           // text survives unchanged.
-                          str += "$" + lines[i] + "$";
+                          str += "$" + parts[i] + "$";
 
-                             if (comments) Console.WriteLine("Don't know : $" + lines[i] + "$");}
+                             if (comments) Console.WriteLine("Don't know : $" + parts[i] + "$");}
                       }
 
                 }

@@ -273,7 +273,7 @@ namespace Hello_World
                 // creobase.p.xml is expected in bin\pim\xml, one level above the session folder
                 // returned by searchXtop.
                 doc.Load(path + "\\..\\bin\\pim\\xml\\creobase.p.xml");
-                System.Xml.XmlNode node = doc.DocumentElement.SelectSingleNode("/PRODUCT");
+                XmlNode node = doc.DocumentElement.SelectSingleNode("/PRODUCT");
                 if (search == "RELEASE")
                 {
                     return (node.Attributes["version"]?.InnerText.Split('.')[0]);
@@ -301,23 +301,23 @@ namespace Hello_World
         {
             // Only release 4 to 7 are mapped to a script prefix; anything else shows a message and
             // yields an empty prefix in the arguments.
-            String version = getFromUninst(path, "RELEASE");
-            Console.WriteLine("Release = " + version);
-            String monthcode = getFromUninst(path, "SHIPCODE");
-            Console.WriteLine("Release = " + monthcode);
-            if (version == "7")
+            String release = getFromUninst(path, "RELEASE");
+            Console.WriteLine("Release = " + release);
+            String shipcode = getFromUninst(path, "SHIPCODE");
+            Console.WriteLine("Release = " + shipcode);
+            if (release == "7")
             {
                 return "creo7";
             }
-            else if (version == "6")
+            else if (release == "6")
             {
                 return "creo6";
             }
-            else if (version == "5")
+            else if (release == "5")
             {
                 return "creo5";
             }
-            else if (version == "4")
+            else if (release == "4")
             {
                 return "creo4";
             }
